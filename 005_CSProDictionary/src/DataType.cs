@@ -1,4 +1,3 @@
-using CSPro.Logic;
 
 
 namespace CSPro.Dictionary
