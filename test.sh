@@ -1,9 +1,10 @@
 #!/bin/sh
 # Builds every part and runs all tests under Mono, in a virtual display, with the stand-ins.
+# The tests keep their registry settings in a home folder of their own.
 set -e
 cd "$(dirname "$0")"
 dotnet build All.slnx -nologo -v q
 [ -e /LBA24 ] || ln -s "$PWD/stubs/LBA24" /LBA24
-export MONO_IOMAP=all PATH="$PWD/stubs/bin:$PATH"
-timeout 1800 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-  tests/bin/Debug/net48/Tests.dll -parallel none -noappdomain "$@"
+runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+export MONO_IOMAP=all PATH="$PWD/stubs/bin:$PATH" HOME="$(mktemp -d)"
+timeout 1800 xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -parallel none -noappdomain "$@"

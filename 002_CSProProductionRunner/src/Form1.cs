@@ -90,6 +90,7 @@ namespace CSProProductionRunner
 
                 wildcardGroups = new ArrayList();
                 wildcardParameters = new ArrayList();
+                UpdateWildcardGroups(); // the boxes start with "<No Group>" and "<No Parameter>"
 
                 Text = "CSPro Production Runner";
 
