@@ -40,14 +40,13 @@ namespace Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (before.Contains(form) || handled.Contains(form) || !form.Visible)
+                    if (before.Contains(form) || handled.Contains(form) || !form.Visible || !form.Modal)
                         continue;
                     handled.Add(form);
                     seen.Add(TextOf(form));
-                    if (seen.Count <= answers.Length)
-                        answers[seen.Count - 1](form);
-                    else
-                        form.Close();
+                    // answered after this tick, so that a window which the answer opens is seen too
+                    Action<Form> answer = seen.Count <= answers.Length ? answers[seen.Count - 1] : (f => f.Close());
+                    form.BeginInvoke(new MethodInvoker(() => answer(form)));
                 }
             };
             timer.Start();
