@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -98,6 +99,32 @@ namespace Tests
                 Ui.All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 Ui.Click(dialog, button);
             };
+        }
+
+        /// <summary>
+        /// Runs the selected node; a RunForm is closed once its run has ended. Returns the
+        /// RunForm's list and its count of files done, or null when no RunForm opened.
+        /// </summary>
+        public static List<string> Run(Form1 form, params Action<Form>[] answers)
+        {
+            List<string> report = null;
+            Action<Form> whenEnded = dialog =>
+            {
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    Button close = Ui.All(dialog).OfType<Button>().First(b => b.Text == "Close");
+                    if (!close.Enabled)
+                        return;
+                    timer.Dispose();
+                    report = Ui.All(dialog).OfType<ListBox>().Single().Items.Cast<string>().ToList();
+                    report.Add(Ui.All(dialog).OfType<Label>().Single().Text);
+                    close.PerformClick();
+                };
+                timer.Start();
+            };
+            Ui.Answering(() => Click(form, "runButton_Click"), answers.Concat(new[] { whenEnded }).ToArray());
+            return report;
         }
 
         /// <summary>Closes the form without asking about changes.</summary>

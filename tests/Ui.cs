@@ -32,12 +32,15 @@ namespace Tests
         /// </summary>
         public static List<string> Answering(Action action, params Action<Form>[] answers)
         {
+            int level = ++depth;
             var before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             var seen = new List<string>();
             var handled = new HashSet<Form>();
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
+                if (level != depth)
+                    return; // an answer's own Answering handles its windows
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (before.Contains(form) || handled.Contains(form) || !form.Visible || !form.Modal)
@@ -51,10 +54,12 @@ namespace Tests
             };
             timer.Start();
             try { action(); }
-            finally { timer.Dispose(); }
+            finally { timer.Dispose(); depth--; }
             Assert.True(seen.Count <= answers.Length, "unexpected window: " + string.Join(" | ", seen));
             return seen;
         }
+
+        private static int depth;
 
         /// <summary>The title and, for a message box, its message.</summary>
         public static string TextOf(Form form)
