@@ -1568,7 +1568,7 @@ namespace CSProProductionRunner
 
                 // If only "<All Parameters>" is left, no group added anything, and the box falls
                 // through to "<No Parameter>".
-                if (comboBoxWildcard.Items.Count==1)
+                if (comboBoxWildcard.Items.Count==1 && comboBoxWildcard.Items[0].Equals("<All Parameters>"))
                     comboBoxWildcard.Items.Clear();
 
                 // For "<All Groups No Duplicates>", each later copy of an equal parameter is
