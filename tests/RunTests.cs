@@ -9,13 +9,6 @@ namespace Tests
 {
     public class RunTests
     {
-        private static TreeNode Node(string text, bool group, params TreeNode[] children)
-        {
-            var tn = new TreeNode(text) { Tag = new PffTreeEntry(group) };
-            tn.Nodes.AddRange(children);
-            return tn;
-        }
-
         /// <summary>Starts the runner with the tree and selects its first node.</summary>
         private static Form1 StartWith(TreeNode node, int processes = 1, bool shutdown = false)
         {
@@ -49,7 +42,7 @@ namespace Tests
                 File.WriteAllText(bat, "echo b");
                 foreach (string file in new[] { pff, bat, unknown })
                 {
-                    Form1 form = StartWith(Node(file, false));
+                    Form1 form = StartWith(Runner.Node(file, false));
                     Assert.Null(Runner.Run(form));
                     Runner.Quit(form);
                 }
@@ -66,7 +59,7 @@ namespace Tests
             {
                 string dir = Runner.NewFolder(), log = Ui.NewStubLog();
                 string[] files = { Runner.Pff(dir, "1.pff", "Batch"), Runner.Pff(dir, "2.pff", "Sort"), Runner.Pff(dir, "3.pff", "Export") };
-                Form1 form = StartWith(Node("G", true, files.Select(f => Node(f, false)).ToArray()), 4);
+                Form1 form = StartWith(Runner.Node("G", true, files.Select(f => Runner.Node(f, false)).ToArray()), 4);
                 Runner.Run(form);
                 Assert.Equal(new[] { "start CSBatch.exe", "end CSBatch.exe", "start CSSort.exe", "end CSSort.exe", "start CSExport.exe", "end CSExport.exe" },
                     File.ReadAllLines(log).Select(l => l.Substring(0, l.IndexOf(".exe") + 4)));
@@ -80,8 +73,8 @@ namespace Tests
             Ui.Within(60, () =>
             {
                 string dir = Runner.NewFolder(), log = Ui.NewStubLog();
-                Form1 form = StartWith(Node("G <concurrent>", true,
-                    Enumerable.Range(1, 3).Select(i => Node(Runner.Pff(dir, i + ".pff", "Batch"), false)).ToArray()), 2);
+                Form1 form = StartWith(Runner.Node("G <concurrent>", true,
+                    Enumerable.Range(1, 3).Select(i => Runner.Node(Runner.Pff(dir, i + ".pff", "Batch"), false)).ToArray()), 2);
                 Runner.Run(form);
                 Assert.Equal(6, File.ReadAllLines(log).Length);
                 Assert.Equal(2, MostAtOnce(File.ReadAllLines(log)));
@@ -96,7 +89,7 @@ namespace Tests
             {
                 string dir = Runner.NewFolder(), log = Ui.NewStubLog();
                 string a = Runner.Pff(dir, "a.pff", "Batch"), b = Runner.Pff(dir, "b.pff", "Sort"), c = Runner.Pff(dir, "c.pff", "Nothing"), d = Runner.Pff(dir, "d.pff", "Pack");
-                Form1 form = StartWith(Node("G", true, Node(a, false), Node("S <concurrent>", true, Node(b, false), Node("T", true, Node(c, false))), Node(d, false)));
+                Form1 form = StartWith(Runner.Node("G", true, Runner.Node(a, false), Runner.Node("S <concurrent>", true, Runner.Node(b, false), Runner.Node("T", true, Runner.Node(c, false))), Runner.Node(d, false)));
                 List<string> report = Runner.Run(form);
                 Assert.Equal(new[] { "start CSBatch.exe " + a, "end CSBatch.exe " + a, "start CSSort.exe " + b, "end CSSort.exe " + b, "start CSPack.exe " + d, "end CSPack.exe " + d },
                     File.ReadAllLines(log));
@@ -115,7 +108,7 @@ namespace Tests
                 foreach (bool shutdown in new[] { true, false })
                 {
                     string log = Ui.NewStubLog();
-                    Form1 form = StartWith(Node("G", true, Node(Runner.Pff(dir, "a.pff", "Batch"), false), Node(Runner.Pff(dir, "b.pff", "Batch"), false)), 2, shutdown);
+                    Form1 form = StartWith(Runner.Node("G", true, Runner.Node(Runner.Pff(dir, "a.pff", "Batch"), false), Runner.Node(Runner.Pff(dir, "b.pff", "Batch"), false)), 2, shutdown);
                     Runner.Run(form);
                     System.Threading.Thread.Sleep(500);
                     string[] lines = File.ReadAllLines(log);

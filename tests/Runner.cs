@@ -76,6 +76,14 @@ namespace Tests
             Call(form, handler, null, EventArgs.Empty);
         }
 
+        /// <summary>A tree node as Form1 makes it: a group or a file.</summary>
+        public static TreeNode Node(string text, bool group, params TreeNode[] children)
+        {
+            var tn = new TreeNode(text) { Tag = new PffTreeEntry(group) };
+            tn.Nodes.AddRange(children);
+            return tn;
+        }
+
         public static TreeView Tree(Form1 form)
         {
             return Get<TreeView>(form, "pffTree");

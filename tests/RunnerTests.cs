@@ -11,13 +11,6 @@ namespace Tests
 {
     public class RunnerSpecTests
     {
-        private static TreeNode Node(string text, bool group, params TreeNode[] children)
-        {
-            var tn = new TreeNode(text) { Tag = new PffTreeEntry(group) };
-            tn.Nodes.AddRange(children);
-            return tn;
-        }
-
         private static string Describe(TreeNodeCollection tnc)
         {
             return string.Join(",", tnc.Cast<TreeNode>().Select(tn => ((PffTreeEntry)tn.Tag).Group
@@ -86,7 +79,7 @@ namespace Tests
             {
                 Form1 form = Runner.Start();
                 TreeView tree = Runner.Tree(form);
-                tree.Nodes.AddRange(new[] { Node("a.pff", false), Node("b.pff", false), Node("c.pff", false) });
+                tree.Nodes.AddRange(new[] { Runner.Node("a.pff", false), Runner.Node("b.pff", false), Runner.Node("c.pff", false) });
                 tree.SelectedNode = tree.Nodes[1];
                 Runner.Click(form, "deleteButton_Click");
                 Assert.Equal("c.pff", tree.SelectedNode.Text);
@@ -113,8 +106,8 @@ namespace Tests
                 File.WriteAllText(c, "echo c");
                 Form1 form = Runner.Start();
                 TreeView tree = Runner.Tree(form);
-                tree.Nodes.Add(Node("G <concurrent>", true, Node(a, false), Node("S", true, Node(b, false))));
-                tree.Nodes.Add(Node(c, false));
+                tree.Nodes.Add(Runner.Node("G <concurrent>", true, Runner.Node(a, false), Runner.Node("S", true, Runner.Node(b, false))));
+                tree.Nodes.Add(Runner.Node(c, false));
                 tree.Nodes[0].Expand();
                 form.Text = "Nightly run";
                 Runner.Get<NumericUpDown>(form, "concurrentProcesses").Value = 3;

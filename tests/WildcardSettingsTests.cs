@@ -10,13 +10,6 @@ namespace Tests
 {
     public class WildcardSettingsTests
     {
-        private static TreeNode Node(string text, bool group, params TreeNode[] children)
-        {
-            var tn = new TreeNode(text) { Tag = new PffTreeEntry(group) };
-            tn.Nodes.AddRange(children);
-            return tn;
-        }
-
         private static void AddGroup(Form wildcardForm, string name, string parameters)
         {
             Ui.Answering(() => Ui.Click(wildcardForm, "&Add Group"), Runner.Name(name));
@@ -42,7 +35,7 @@ namespace Tests
         /// <summary>Expands a group holding the file as a run does; returns the copies' texts.</summary>
         private static string[] Copies(Form1 form, string file)
         {
-            TreeNode root = Node("", true, Node(file, false));
+            TreeNode root = Runner.Node("", true, Runner.Node(file, false));
             Assert.True((bool)Runner.Call(form, "ExpandWildcardPFFs", root));
             return root.Nodes[0].Nodes.Cast<TreeNode>().Select(tn => File.ReadAllText(tn.Text).Replace("\r", "")).ToArray();
         }
@@ -95,7 +88,7 @@ namespace Tests
                 Form1 form = StartWithRegions();
                 Assert.Equal(new[] { "north", "south", "east" }.Select(r => File.ReadAllText(pff).Replace("\r", "").Replace("%%parameter%%", r)), Copies(form, pff));
 
-                Runner.Tree(form).Nodes.Add(Node(pff, false));
+                Runner.Tree(form).Nodes.Add(Runner.Node(pff, false));
                 Runner.Tree(form).SelectedNode = Runner.Tree(form).Nodes[0];
                 Assert.Contains("Ended: " + pff + " (east)", Runner.Run(form));
                 Assert.Equal(6, File.ReadAllLines(log).Length);
@@ -130,7 +123,7 @@ namespace Tests
                 string both = Runner.Pff(dir, "both.pff", "Batch", "A=%%parameter%%", "B=%%parameterRepeat%%");
                 string needs = Runner.Pff(dir, "needs.pff", "Batch", "A=%%parameter%%");
                 Form1 form = StartWithRegions();
-                Runner.Tree(form).Nodes.Add(Node(both, false));
+                Runner.Tree(form).Nodes.Add(Runner.Node(both, false));
                 Runner.Tree(form).SelectedNode = Runner.Tree(form).Nodes[0];
                 string message = null;
                 Assert.Null(Runner.Run(form, m => { message = Ui.TextOf(m); m.Close(); }));
@@ -166,7 +159,7 @@ namespace Tests
 
                 form = Runner.Show();
                 TreeView tree = Runner.Tree(form);
-                tree.Nodes.Add(Node(pff, false));
+                tree.Nodes.Add(Runner.Node(pff, false));
                 tree.SelectedNode = tree.Nodes[0];
                 Runner.Call(form, "pffTree_DoubleClick", tree, System.EventArgs.Empty);
                 Runner.Click(form, "editPFFButton_Click");
@@ -210,7 +203,7 @@ namespace Tests
             Ui.Within(60, () =>
             {
                 Form1 form = Runner.Start();
-                Runner.Tree(form).Nodes.Add(Node("G", true));
+                Runner.Tree(form).Nodes.Add(Runner.Node("G", true));
                 Runner.Set(form, "changesMade", true);
                 var asked = Ui.Answering(form.Close, m => Ui.Click(m, "No"));
                 Assert.Contains("Would you really like to exit?", asked.Single());
