@@ -17,7 +17,14 @@ namespace Tests
         public static void Within(int seconds, Action body)
         {
             Exception failure = null;
-            var thread = new Thread(() => { try { body(); } catch (Exception e) { failure = e; } });
+            var thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception e) { failure = e; }
+                // a failed test's windows would otherwise be left for the next tests to meet
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+                    form.Dispose();
+            });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
