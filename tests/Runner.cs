@@ -135,6 +135,15 @@ namespace Tests
             return report;
         }
 
+        /// <summary>Starts the program itself with the command line, checks it, and ends it.</summary>
+        public static void Launch(string arguments, Action check)
+        {
+            var program = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+                "\"" + typeof(Form1).Assembly.Location + "\" " + arguments) { UseShellExecute = false });
+            try { check(); }
+            finally { program.Kill(); }
+        }
+
         /// <summary>Closes the form without asking about changes.</summary>
         public static void Quit(Form1 form)
         {

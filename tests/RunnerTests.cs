@@ -178,8 +178,7 @@ namespace Tests
                 Runner.Settings();
                 string dir = Runner.NewFolder(), spec = Path.Combine(dir, "spec.pffRunner");
                 File.WriteAllText(spec, "[CSPro Production Runner]\n[NumberProcesses]\n1\n[WindowTitle]\nLoaded " + Path.GetFileName(dir) + "\n[PathReference]\n\\\n[Tree]\n");
-                Process runner = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Form1).Assembly.Location + "\" \"" + spec + "\"") { UseShellExecute = false });
-                try
+                Runner.Launch("\"" + spec + "\"", () =>
                 {
                     string windows = "";
                     for (int i = 0; i < 100 && !windows.Contains("Loaded " + Path.GetFileName(dir)); i++)
@@ -189,11 +188,7 @@ namespace Tests
                         windows = xwininfo.StandardOutput.ReadToEnd();
                     }
                     Assert.Contains("Loaded " + Path.GetFileName(dir), windows);
-                }
-                finally
-                {
-                    runner.Kill();
-                }
+                });
             });
         }
 

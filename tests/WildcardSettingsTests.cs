@@ -184,16 +184,11 @@ namespace Tests
                 string pff = Runner.Pff(dir, "p.pff", "Batch", "Region=%%parameter%%").Replace('/', '\\');
                 File.WriteAllText(spec, "[CSPro Production Runner]\n[NumberProcesses]\n1\n[PathReference]\n\\\n[Tree]\n[Group]\nG\n" + pff +
                     "\n[EndGroup]\n[WildcardGroup]\nRegions\nnorth\nsouth\n[EndGroup]\n");
-                Process runner = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Form1).Assembly.Location + "\" \"" + spec + "\" /run") { UseShellExecute = false });
-                try
+                Runner.Launch("\"" + spec + "\" /run", () =>
                 {
                     string[] lines = Ui.WaitForLines(log, 4, 30);
                     Assert.Equal(2, lines.Where(l => l.StartsWith("end CSBatch.exe " + dir.Replace('/', '\\') + "\\_")).Distinct().Count());
-                }
-                finally
-                {
-                    runner.Kill();
-                }
+                });
             });
         }
 
