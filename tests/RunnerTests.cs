@@ -86,6 +86,10 @@ namespace Tests
                 Runner.Call(form, "pffTree_KeyUp", tree, new KeyEventArgs(Keys.Delete));
                 Assert.Equal("a.pff", tree.SelectedNode.Text);
                 Assert.Equal("a.pff", Describe(tree.Nodes));
+                tree.Nodes.Add(Runner.Node("G", true, Runner.Node("x.pff", false)));
+                tree.SelectedNode = tree.Nodes[1].Nodes[0];
+                Runner.Click(form, "deleteButton_Click");
+                Assert.Empty(tree.Nodes[1].Nodes);
 
                 Runner.Get<ArrayList>(form, "wildcardGroups").Add("Regions");
                 Runner.Get<ArrayList>(form, "wildcardParameters").Add("north");

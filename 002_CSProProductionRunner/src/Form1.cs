@@ -568,7 +568,7 @@ namespace CSProProductionRunner
             if (nextSelectedNode == null)
                 nextSelectedNode = pffTree.SelectedNode.PrevNode;
 
-            pffTree.Nodes.Remove(pffTree.SelectedNode);
+            pffTree.SelectedNode.Remove();
 
             renameButton.Enabled = deleteButton.Enabled = false;
             editPFFButton.Enabled = false;
