@@ -162,6 +162,7 @@ namespace Tests
             {
                 string dir = Runner.NewFolder();
                 Form1 form = Runner.Start();
+                Runner.Set(form, "changesMade", true);
                 foreach (string text in new[] { "[Other Program]", "[CSPro Production Runner]\n[NumberProcesses]\n1\n[Tree]", "[CSPro Production Runner]\n[NumberProcesses]\n1\n[PathReference]\n\\\n[Tree]\n[Group]\nG" })
                 {
                     string spec = Path.Combine(dir, "bad.pffRunner");
@@ -170,7 +171,8 @@ namespace Tests
                     Assert.Contains("could not be loaded as a CSPro Production Runner file", seen.Single());
                     Assert.Null(Runner.Get<string>(form, "lastOpenedFilename"));
                 }
-                Runner.Quit(form);
+                var asked = Ui.Answering(form.Close, m => Ui.Click(m, "Yes"));
+                Assert.Contains("Would you really like to exit?", asked.Single());
             });
         }
 

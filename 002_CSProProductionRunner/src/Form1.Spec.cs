@@ -86,6 +86,7 @@ namespace CSProProductionRunner
                     }
                 }
                 lastOpenedFilename = fileName;
+                changesMade = false;
             }
             catch (Exception e) when (e is MissingMemberException || e is IOException)
             {
@@ -93,7 +94,6 @@ namespace CSProProductionRunner
             }
 
             UpdateWildcardGroups();
-            changesMade = false;
         }
     }
 }
