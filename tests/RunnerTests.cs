@@ -119,6 +119,9 @@ namespace Tests
                 Runner.Get<ArrayList>(form, "wildcardGroups").AddRange(new[] { "Regions", "All" });
                 Runner.Get<ArrayList>(form, "wildcardParameters").AddRange(new[] { "north" + Environment.NewLine + "south", "%%Regions%%" });
                 string spec = Path.Combine(dir, "spec.pffRunner");
+                Runner.Set(form, "changesMade", true);
+                Ui.Answering(() => Runner.Click(form, "saveButton_Click"), d => Ui.Click(d, "Cancel"));
+                Assert.True(Runner.Get<bool>(form, "changesMade"));
                 Ui.Answering(() => Runner.Click(form, "saveButton_Click"), Runner.FileDialog(spec, "Save"));
                 string saved = Describe(tree.Nodes);
                 Runner.Quit(form);

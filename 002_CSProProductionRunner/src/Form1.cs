@@ -956,8 +956,8 @@ namespace CSProProductionRunner
                 }
 
                 tw.Close();
+                changesMade = false;
             }
-            changesMade = false;
         }
 
         /// <summary>
