@@ -86,6 +86,9 @@ namespace Tests
                 Runner.Call(form, "pffTree_KeyUp", tree, new KeyEventArgs(Keys.Delete));
                 Assert.Equal("a.pff", tree.SelectedNode.Text);
                 Assert.Equal("a.pff", Describe(tree.Nodes));
+                Runner.Call(form, "pffTree_MouseClick", tree, new MouseEventArgs(MouseButtons.Left, 1, 5, tree.Height - 5, 0));
+                Assert.Null(tree.SelectedNode);
+                Assert.False(Runner.Get<Button>(form, "deleteButton").Enabled || Runner.Get<Button>(form, "runButton").Enabled);
                 tree.Nodes.Add(Runner.Node("G", true, Runner.Node("x.pff", false)));
                 tree.SelectedNode = tree.Nodes[1].Nodes[0];
                 Runner.Click(form, "deleteButton_Click");

@@ -1198,6 +1198,9 @@ namespace CSProProductionRunner
             // The node under the pointer is selected for any button, so every menu handler below
             // acts on it.
             pffTree.SelectedNode = pffTree.GetNodeAt(pt);
+            // A click on no node leaves nothing selected, so nothing is left for the buttons.
+            if (pffTree.SelectedNode == null)
+                renameButton.Enabled = deleteButton.Enabled = runButton.Enabled = editPFFButton.Enabled = pffEditorButton.Enabled = false;
 
             // see if it's a group we're selecting
             if (e.Button == MouseButtons.Right && pffTree.SelectedNode != null)
