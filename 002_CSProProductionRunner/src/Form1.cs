@@ -653,7 +653,10 @@ namespace CSProProductionRunner
             TreeNode node = pffTree.GetNodeAt(pt);
             pffTree.SelectedNode = node; // selecting the node highlights it and, via AfterSelect, updates the run button
 
-            if ((e.KeyState & 8) != 0) // ctrl key is being held down - 8 flag
+            // Only files and tree nodes can be dropped, as in DragEnter.
+            if (!e.Data.GetDataPresent(DataFormats.FileDrop) && !e.Data.GetDataPresent(typeof(TreeNode)))
+                e.Effect = DragDropEffects.None;
+            else if ((e.KeyState & 8) != 0) // ctrl key is being held down - 8 flag
                 e.Effect = DragDropEffects.Copy;
             else
                 e.Effect = DragDropEffects.Move;
