@@ -705,7 +705,7 @@ namespace CSProProductionRunner
             // we're going to load the whole script into the location of this node
             int slash = filename.LastIndexOf('\\');
             // For example, "C:\specs\daily.pffRunner" gives the group name "daily".
-            int period = filename.LastIndexOf(".pffRunner");
+            int period = filename.LastIndexOf(".pffRunner", StringComparison.CurrentCultureIgnoreCase);
             tn = new TreeNode(filename.Substring(slash + 1, period - slash - 1));
             tn.Tag = new PffTreeEntry(true);
 
