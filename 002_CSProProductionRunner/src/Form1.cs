@@ -1232,7 +1232,7 @@ namespace CSProProductionRunner
                 }
                 cm.MenuItems.Add("Delete", new EventHandler(this.deleteButton_Click));
 
-                cm.Show(this, e.Location);
+                cm.Show(pffTree, e.Location);
             }
 
             GC.KeepAlive(this);
