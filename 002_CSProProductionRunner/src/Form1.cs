@@ -1569,6 +1569,7 @@ namespace CSProProductionRunner
                     if (!ValidateWildcardGroup(j)) {
                         comboBoxWildcard.Items.Clear();
                         comboBoxWildcard.Items.Add("<Invalid Wildcard Group>");
+                        break;
                     }
                 }
 
