@@ -2329,10 +2329,10 @@ internal partial class Module1
 						}
 						catch (OutOfMemoryException)
 						{
-							// If the larger growth cannot be allocated, a smaller reallocation is
-							// tried once. A second failure falls to the outer catch, leaving the
-							// list and its pointers unchanged.
-							IntPtr intPtr3 = new IntPtr(*(int*)__pexit_list_size * 4 + 8);
+							// If the larger growth cannot be allocated, a smaller reallocation of
+							// four more entries (16 bytes) is tried once. A second failure falls to
+							// the outer catch, leaving the list and its pointers unchanged.
+							IntPtr intPtr3 = new IntPtr(*(int*)__pexit_list_size * 4 + 16);
 							IntPtr intPtr4 = new IntPtr((void*)ptr);
 							IntPtr intPtr5 = Marshal.ReAllocHGlobal(intPtr4, intPtr3);
 							ptr2 = (delegate*<void>*)((byte*)intPtr5.ToPointer() + ((byte*)ptr2 - (byte*)ptr));
