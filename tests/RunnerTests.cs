@@ -220,6 +220,11 @@ namespace Tests
                 Action<IDataObject> drop = data => Runner.Call(form, "pffTree_DragDrop", tree,
                     new DragEventArgs(data, 0, below.X, below.Y, DragDropEffects.All, DragDropEffects.Move));
 
+                tree.Nodes.Add(Runner.Node(y, false));
+                tree.SelectedNode = tree.Nodes[0];
+                Runner.Call(form, "pffTree_DragOver", tree, new DragEventArgs(new DataObject(tree.Nodes[0]), 0, below.X, below.Y, DragDropEffects.All, DragDropEffects.Move));
+                Assert.False(Runner.Get<Button>(form, "deleteButton").Enabled);
+                tree.Nodes.Clear();
                 drop(new DataObject(DataFormats.FileDrop, new[] { dir }));
                 Assert.Equal(x + "," + y, Describe(tree.Nodes));
                 drop(new DataObject(DataFormats.FileDrop, new[] { specs.Replace('/', '\\') + @"\daily.pffRunner" }));

@@ -652,6 +652,8 @@ namespace CSProProductionRunner
             pt = pffTree.PointToClient(pt); // converts to client coordinates
             TreeNode node = pffTree.GetNodeAt(pt);
             pffTree.SelectedNode = node; // selecting the node highlights it and, via AfterSelect, updates the run button
+            if (node == null) // no node, no AfterSelect: nothing is left for the buttons
+                renameButton.Enabled = deleteButton.Enabled = runButton.Enabled = editPFFButton.Enabled = pffEditorButton.Enabled = false;
 
             // Only files and tree nodes can be dropped, as in DragEnter.
             if (!e.Data.GetDataPresent(DataFormats.FileDrop) && !e.Data.GetDataPresent(typeof(TreeNode)))
